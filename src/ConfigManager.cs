@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using P31RestKit;
 using com.syderex.utils;
 using System.Linq;
 using UnityEngine.SceneManagement;

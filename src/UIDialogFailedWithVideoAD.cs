@@ -10,5 +10,15 @@ public class UIDialogFailedWithVideoAD : MonoBehaviour {
 		
 	}
 	
-	
+	public void BtnWatchVideoClick()
+	{
+		SoundController.Instance.PlaySound(ESoundFX.Click);
+		KMADManager.Instance.ShowUnityAD();
+	}
+
+	public void BtnCloseClick()
+	{
+		SoundController.Instance.PlaySound(ESoundFX.Click);
+		GameUIController.Instance.GotVideoADBonousDone();
+	}
 }

@@ -41,23 +41,25 @@ public class UIWindowSettings : MonoBehaviour {
         SoundController.Instance.SetBgMusicVolume(val);
     }
 
-    private void CloseDialog()
+    public void CloseDialog()
     {
         SoundController.Instance.PlaySound(ESoundFX.Click);
         gameObject.SetActive(false);
     }
 
-    private void BtnMoreGamesClick()
+    public void BtnMoreGamesClick()
     {
         SoundController.Instance.PlaySound(ESoundFX.Click);
+        KMADManager.Instance.ShowMoreGames();
     }
 
-    private void BtnRateUsClick()
+    public void BtnRateUsClick()
     {
         SoundController.Instance.PlaySound(ESoundFX.Click);
+        Application.OpenURL(KMGlobalVar.rateURL);
     }
 
-    private void BtnShareClick()
+    public void BtnShareClick()
     {
         SoundController.Instance.PlaySound(ESoundFX.Click);
 

@@ -300,7 +300,7 @@ public class UIWindowShop : MonoBehaviour {
         }
     }
 
-    private void CloseDialog()
+    public void CloseDialog()
     {
         SoundController.Instance.PlaySound(ESoundFX.Click);
         gameObject.SetActive(false);

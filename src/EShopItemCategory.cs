@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum EShopItemCategory
+{
+	SliceFX,
+	Chain,
+	Plate
+}

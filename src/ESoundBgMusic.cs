@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum ESoundBgMusic
+{
+	BGM_01
+}

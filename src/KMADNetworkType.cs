@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public enum KMADNetworkType
+{
+	None,
+	AdMobFullScreen,
+	AdMobBanner,
+	Chartboost
+}
+
+public enum KMADBannerType
+{
+	AdMobBanner
+}
