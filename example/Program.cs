@@ -16,7 +16,7 @@ while (Engine.running && (line = Console.ReadLine()) != null)
     {
         player.Do(line);
     }
-    catch (ArgumentException e)
+    catch (Exception e)
     {
         Console.WriteLine(e.Message);
     }
