@@ -85,21 +85,19 @@ public class Player
     void Look()
     {
         var clickable = new List<string>();
+        var seen = new Dictionary<string, int>();
         foreach (GameObject go in Engine.Objects())
         {
-            string name = go.name;
-            if (go.GetComponent<Button>() != null || go.GetComponent<Toggle>() != null)
-            {
-                int same = clickable.Count(c => c == name || c.StartsWith(name + " "));
-                clickable.Add(same == 0 ? name : name + " " + (same + 1));
-                name = clickable.Last();
-            }
+            // Numbered as Find counts: the Nth active object of that name.
+            int n = seen[go.name] = seen.GetValueOrDefault(go.name) + 1;
+            string name = n == 1 ? go.name : go.name + " " + n;
+            if (go.GetComponent<Button>() != null || go.GetComponent<Toggle>() != null) clickable.Add(name);
             Text text = go.GetComponent<Text>();
             Toggle toggle = go.GetComponent<Toggle>();
             Slider slider = go.GetComponent<Slider>();
             UIShopItem cell = go.GetComponent<UIShopItem>();
             if (go.GetComponent<CanvasGroup>() != null) output.WriteLine("[" + name + "]");
-            if (text != null && go.transform.parent.GetComponent<UIShopItem>() == null) output.WriteLine("  " + name + ": " + text.text);
+            if (text != null && go.transform.parent?.GetComponent<UIShopItem>() == null) output.WriteLine("  " + name + ": " + text.text);
             if (toggle != null) output.WriteLine("  " + name + (toggle.isOn ? ": on" : ": off"));
             if (slider != null) output.WriteLine("  " + name + " = " + slider.value.ToString(CultureInfo.InvariantCulture));
             if (cell != null)

@@ -30,7 +30,7 @@ public static class Scenes
         GameObject keep = Obj("KMDontDestroy");
         keep.AddComponent<KMDontDestroy>();
         keep.AddComponent<UmengManager>();
-        SoundController();
+        AddSoundController();
 
         Rigidbody2D hook = Obj("Hook").AddComponent<Rigidbody2D>();
         GameObject background = Obj("Background");
@@ -95,7 +95,7 @@ public static class Scenes
     static void Game()
     {
         Obj("GameController").AddComponent<GameController>();
-        SoundController();
+        AddSoundController();
         Obj("Hook").AddComponent<ObjSetupHook>();
         Obj("Plate").AddComponent<PlateFoodDropSound>();
         // The game play, not in these files, would hang the menu's food on the hook.
@@ -132,7 +132,7 @@ public static class Scenes
     }
 
     /// <summary>Effects on its own AudioSource, music on a child's.</summary>
-    static void SoundController()
+    static void AddSoundController()
     {
         GameObject go = Obj("SoundController");
         AudioSource soundFX = go.AddComponent<AudioSource>();
