@@ -247,7 +247,7 @@ public class ConfigManager {
 		return hardness;
 	}
 	/// <summary>
-	/// Adds the weights in order and returns the first index whose running total reaches the roll.
+	/// Adds the weights in order and returns the first index whose running total exceeds the roll.
 	/// For example, weights 40,30,20,10 give totals 40,70,90,100, so a roll of 55 gives hardness 2.
 	/// </summary>
 	private static int CalHardnessLevelByRate(int[] rate_arr) {
@@ -257,9 +257,9 @@ public class ConfigManager {
 		for(int i=0; i<rate_arr.Length; i++) {
 			total_rate += rate_arr[i];
 
-			// Uses <= so a roll equal to a running total stays in that bucket; a roll of 40 gives
-			// hardness 1.
-			if(randVal <= total_rate) {
+			// Uses < so a roll equal to a running total goes to the next bucket; a roll of 40 gives
+			// hardness 2.
+			if(randVal < total_rate) {
 				hardness = i+1;
 				break;
 			}

@@ -73,7 +73,7 @@ public class KMADFactory
         for (int i = 0; i < adRates.Count; i++)
         {
             totalSection += adRates[i];
-            if (randomNumber <= totalSection && i < usedAdTypes.Count)
+            if (randomNumber < totalSection && i < usedAdTypes.Count)
             {
                 type = usedAdTypes[i];
                 break;

@@ -198,7 +198,7 @@ public class KMADManager : MonoBehaviour
             for (int j = 0; j < KMADFactory.adRates.Count; j++)
             {
                 totalSection += KMADFactory.adRates[j];
-                if (randomNumber <= totalSection && j < KMADFactory.usedAdTypes.Count)
+                if (randomNumber < totalSection && j < KMADFactory.usedAdTypes.Count)
                 {
                     type = KMADFactory.usedAdTypes[j];
                     break;

@@ -128,7 +128,7 @@ public class SoundController : MonoBehaviour {
 		}
 		
 		bgAudioSource.clip = bgMusicPool[bg_music];
-		bgAudioSource.volume = ConfigManager.bgMusicVolume;
+		SetBgMusicVolume(ConfigManager.bgMusicVolume);
 		bgAudioSource.loop = true;
 		bgAudioSource.Play();
 	}

@@ -64,7 +64,7 @@ public class UIWindowSettings : MonoBehaviour {
         SoundController.Instance.PlaySound(ESoundFX.Click);
 
         // The dialog is hidden before the native share opens.
-        CloseDialog();
+        gameObject.SetActive(false);
 
         KM3rdSDKManager.Instance.ShareByNative();
     }

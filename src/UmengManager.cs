@@ -8,22 +8,22 @@ using UnityEngine.UI;
 public class UmengManager : MonoBehaviour {
 
 	/// <summary>
-	/// Starts true so the first pause callback reports a pause; every callback then flips it.
+	/// The state that the engine's last pause callback sent; the app starts running.
 	/// </summary>
-	private bool isPause = true;
+	private bool isPause = false;
 
 	void Start () {
 		DontDestroyOnLoad(this.transform.gameObject);
 		Umeng.Analytics.onResume (Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
 	}
 	
-	void OnApplicationPause() {
+	void OnApplicationPause(bool pauseStatus) {
+		isPause = pauseStatus;
 		if (isPause) {
 			Umeng.Analytics.onPause();
 		} else {
 			Umeng.Analytics.onResume (Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
 		}
-		isPause = !isPause;
 	}
 
 	void OnApplicationQuit() {

@@ -304,17 +304,17 @@ namespace UnityEngine
         public static int height { get; set; } = 1136;
     }
 
-    public enum RuntimePlatform { Android }
+    public enum RuntimePlatform { Android, IPhonePlayer }
     public enum SystemLanguage { Chinese, English, French, German, Italian, Japanese, Spanish, Unknown }
 
-    /// <summary>The phone's: Android.</summary>
+    /// <summary>The phone's: Android, unless a test sets the platform.</summary>
     public static class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
         internal static void Logged(string text, LogType type) { logMessageReceived?.Invoke(text, "", type); }
 
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static bool isMobilePlatform { get { return true; } }
         public static string identifier { get { return "com.example.game"; } }
         /// <summary>From the system's UI culture.</summary>

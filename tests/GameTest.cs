@@ -30,6 +30,7 @@ public abstract class GameTest : IDisposable
         Advertisement.resultForTest = ShowResult.Finished;
         NativeDialog.message = null;
         Screen.width = 640;
+        Application.platform = RuntimePlatform.Android;
         Application.logMessageReceived += Collect;
         Scenes.Register();
         Restart();

@@ -58,11 +58,11 @@ public class GameTests : GameTest
     public void AdNetworkIsPickedByTheRunningTotalOfTheRates()
     {
         KMADFactory.SetupADRate("20:30:50");
-        NextRoll(20);
+        NextRoll(19);
         Assert.IsType<KMAD_AdMobFullScreen>(KMADFactory.CreateNewAD());
-        NextRoll(21);
+        NextRoll(20);
         Assert.IsType<KMAD_Chartboost>(KMADFactory.CreateNewAD());
-        NextRoll(51);
+        NextRoll(50);
         IKMADNetwork banner = KMADFactory.CreateNewAD();
         banner.ShowAD();
         Assert.Contains(KMADBannerType.AdMobBanner, KMADManager.Instance.showedADBanners);

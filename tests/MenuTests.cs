@@ -22,7 +22,7 @@ public class MenuTests : GameTest
         AudioSource music = Find<AudioSource>("BgMusic");
         Assert.True(music.isPlaying);
         Assert.Equal("bgm_menu_game", music.clip.name);
-        Assert.Equal(0.8f, music.volume);
+        Assert.Equal(0.2f, music.volume, 3);
     }
 
     [Fact]
@@ -125,6 +125,12 @@ public class MenuTests : GameTest
 
         Assert.True(Obj("More Games").activeSelf);
         Assert.False(hidden.activeSelf);
+
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        GameObject hiddenIniOS = new GameObject("HiddenIniOS");
+        hiddenIniOS.AddComponent<KMShowHideInPlatform>().isShowIniOS = false;
+        player.Do("wait 0.1");
+        Assert.False(hiddenIniOS.activeSelf);
     }
 
     [Fact]
@@ -147,9 +153,11 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void AnalyticsReportsResumeAtStartThenPauseAndResumeInTurn()
+    public void AnalyticsReportsResumeAtStartThenThePauseStateTheEngineSends()
     {
         Assert.Contains("Umeng: onResume YOUR_UMENG_APP_KEY Default", log);
+        player.Do("resume");
+        Assert.DoesNotContain("Umeng: onPause", log);
         player.Do("pause");
         Assert.Equal("Umeng: onPause", log.Last(l => l.StartsWith("Umeng")));
         log.Clear();

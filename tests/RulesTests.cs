@@ -4,12 +4,12 @@ using Xunit;
 public class RulesTests : GameTest
 {
     [Theory]
-    [InlineData(1, 40, 1)]
-    [InlineData(1, 41, 2)]
-    [InlineData(0, 51, 2)]
-    [InlineData(27, 10, 3)]
-    [InlineData(27, 11, 4)]
-    public void HardnessIsTheFirstWhoseRunningTotalReachesTheRoll(int level, int roll, int hardness)
+    [InlineData(1, 39, 1)]
+    [InlineData(1, 40, 2)]
+    [InlineData(0, 50, 2)]
+    [InlineData(27, 9, 3)]
+    [InlineData(27, 10, 4)]
+    public void HardnessIsTheFirstWhoseRunningTotalExceedsTheRoll(int level, int roll, int hardness)
     {
         NextRoll(roll);
         Assert.Equal(hardness, ConfigManager.GetHardnessLevel(level));
