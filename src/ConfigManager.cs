@@ -156,7 +156,7 @@ public class ConfigManager {
 		PlayerPrefs.SetString(key, value);
 	}
 	internal static bool HasKey(EPlayerPrefEnum key) {
-		return (PlayerPrefs.HasKey(key.ToString()))? true : false;
+		return PlayerPrefs.HasKey(key.ToString());
 	}
 
 	/// <summary>
@@ -223,7 +223,6 @@ public class ConfigManager {
 	/// levels rise. Levels below 1 use the first array.
 	/// </summary>
 	public static int GetHardnessLevel (int level_num) {
-		int hardness = 1;
 		int[] rateLevelAry = new int[]{ 50, 30, 20, 0, 0};
 		if(level_num >= 1 && level_num <= 5) {
 			rateLevelAry = new int[]{ 40, 30, 20, 10, 0};
@@ -243,8 +242,7 @@ public class ConfigManager {
 		else if(level_num >26 ) {
 			rateLevelAry = new int[]{ 0, 0, 10, 40, 50};
 		}
-		hardness = CalHardnessLevelByRate(rateLevelAry);
-		return hardness;
+		return CalHardnessLevelByRate(rateLevelAry);
 	}
 	/// <summary>
 	/// Adds the weights in order and returns the first index whose running total exceeds the roll.

@@ -30,8 +30,7 @@ public class KMADFactory
 
     public static IKMADNetwork CreateNewAD()
     {
-        KMADNetworkType type;
-        type = GetNextADType();
+        KMADNetworkType type = GetNextADType();
 
         Debug.Log("=============== Creating new ad: " + type.ToString());
 
@@ -50,16 +49,14 @@ public class KMADFactory
 
     public static void SetupADRate(string str_rate)
     {
-        string[] rateArr = new string[0];
-        rateArr = str_rate.Split(':');
+        string[] rateArr = str_rate.Split(':');
 
         adRates.Clear();
         for (int i = 0; i < rateArr.Length; i++)
         {
             if (String.IsNullOrEmpty(rateArr[i]))
                 continue;
-            string null_str = rateArr[i];
-            adRates.Add(Convert.ToInt32(null_str));
+            adRates.Add(Convert.ToInt32(rateArr[i]));
         }
     } 
 

@@ -35,8 +35,7 @@ public class SoundController : MonoBehaviour {
 	{
 		Array values = System.Enum.GetValues(typeof(T));
 		// The integer Random.Range excludes the upper bound, so every defined value can be picked.
-		T baem_mode = (T) values.GetValue(UnityEngine.Random.Range(0, values.Length));
-		return baem_mode;
+		return (T) values.GetValue(UnityEngine.Random.Range(0, values.Length));
 	}
 	
 	void Awake () {

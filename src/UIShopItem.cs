@@ -29,13 +29,13 @@ public class UIShopItem : MonoBehaviour {
         switch(itemData.itemCategory)
         {
             case EShopItemCategory.SliceFX:
-                isToSel = (ConfigManager.selItemSliceFX == itemData.itemKey) ? true : false;
+                isToSel = ConfigManager.selItemSliceFX == itemData.itemKey;
                 break;
             case EShopItemCategory.Chain:
-                isToSel = (ConfigManager.selItemChain == itemData.itemKey) ? true : false;
+                isToSel = ConfigManager.selItemChain == itemData.itemKey;
                 break;
             case EShopItemCategory.Plate:
-                isToSel = (ConfigManager.selItemPlate == itemData.itemKey) ? true : false;
+                isToSel = ConfigManager.selItemPlate == itemData.itemKey;
                 break;
         }
         imgSelected.gameObject.SetActive(isToSel);

@@ -30,14 +30,14 @@ public class UIWindowSettings : MonoBehaviour {
     {
         ConfigManager.soundVolume = val;
         // Every change while dragging is persisted immediately.
-        ConfigManager.SaveAndSerialize(EPlayerPrefEnum.SOUND_VOLUME, (object)val);
+        ConfigManager.SaveAndSerialize(EPlayerPrefEnum.SOUND_VOLUME, val);
         SoundController.Instance.SetSoundFXVolume(val);
     }
 
     private void UpdateBgMusic(float val)
     {
         ConfigManager.bgMusicVolume = val;
-        ConfigManager.SaveAndSerialize(EPlayerPrefEnum.BGMUSIC_VOLUME, (object)val);
+        ConfigManager.SaveAndSerialize(EPlayerPrefEnum.BGMUSIC_VOLUME, val);
         SoundController.Instance.SetBgMusicVolume(val);
     }
 
