@@ -146,18 +146,18 @@ public class KMADManager : MonoBehaviour
 
         mCurNetworkStates = EKMNetworkStates.Requesting;
 
-        WWWForm hsFm = new WWWForm();
+        WWWForm form = new WWWForm();
 
         //The table we are going to read from.
-        hsFm.AddField("table", TABLE_NAME);
+        form.AddField("table", TABLE_NAME);
 
-        hsFm.AddField("platform", KMGlobalVar.platform);
-        hsFm.AddField("app_id", KMGlobalVar.appID);
+        form.AddField("platform", KMGlobalVar.platform);
+        form.AddField("app_id", KMGlobalVar.appID);
         //The hash, which must match with server.
-        hsFm.AddField("hash", GetHash(TABLE_NAME));
+        form.AddField("hash", GetHash(TABLE_NAME));
 
         //The Post-query
-        WWW result = new WWW(URL_BASE + URL_ADRATE, hsFm);
+        WWW result = new WWW(URL_BASE + URL_ADRATE, form);
 
         //Wait for server
         yield return result;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MultiResolution : MonoBehaviour
 {
-    private Transform m_tranform;
+    private Transform m_transform;
     private static float BASE_WIDTH = 640;
     private static float BASE_HEIGHT = 1136;
     float baseRatio;
@@ -12,7 +12,7 @@ public class MultiResolution : MonoBehaviour
 
     void Start()
     {
-        m_tranform = transform;
+        m_transform = transform;
 
         setScale();
     }
@@ -28,11 +28,11 @@ public class MultiResolution : MonoBehaviour
         if(isExpand)
         {
             // Expand multiplies the current scale, shrink divides it; z is reset to 1.
-            m_tranform.localScale = new Vector3(m_tranform.localScale.x * percentScale, m_tranform.localScale.y * percentScale, 1);
+            m_transform.localScale = new Vector3(m_transform.localScale.x * percentScale, m_transform.localScale.y * percentScale, 1);
         }
         else
         {
-            m_tranform.localScale = new Vector3(m_tranform.localScale.x / percentScale, m_tranform.localScale.y / percentScale, 1);
+            m_transform.localScale = new Vector3(m_transform.localScale.x / percentScale, m_transform.localScale.y / percentScale, 1);
         }
     }
     

@@ -231,13 +231,13 @@ public class UIWindowShop : MonoBehaviour {
 
 
 
-    private void ShowTabContent(int idx, bool is_play_soundl = true)
+    private void ShowTabContent(int idx, bool is_play_sound = true)
     {
         // An index past the tab array is ignored.
         if (idx >= tabContents.Length)
             return;
 
-        if (is_play_soundl)
+        if (is_play_sound)
         {
             SoundController.Instance.PlaySound(ESoundFX.Click);
         }
